@@ -305,12 +305,7 @@ namespace UnityEngine
 		public static void Frame ()
 		{
 			frame++;
-			Awake ();
-			foreach (MonoBehaviour b in Behaviours ().Where (b => !b.started))
-			{
-				b.started = true;
-				b.Call ("Start");
-			}
+			Wake ();
 			double step = Time.timeScale / 60.0;
 			Time.time += step;
 			foreach (MonoBehaviour b in Behaviours ())
@@ -341,14 +336,15 @@ namespace UnityEngine
 				scene = loading;
 				loading = null;
 				scenes [scene] ();
-				Awake ();
+				Wake ();
 			}
 		}
 
 		/// <summary>
-		/// Awake runs once for each script whose object is active, also when an Awake activates more.
+		/// Awake runs once for each script whose object is active, also when an Awake activates more;
+		/// then Start, before the script's first Update.
 		/// </summary>
-		static void Awake ()
+		static void Wake ()
 		{
 			List<MonoBehaviour> waking;
 			while ((waking = Behaviours ().Where (b => !b.awoken).ToList ()).Count > 0)
@@ -358,6 +354,11 @@ namespace UnityEngine
 					b.awoken = true;
 					b.Call ("Awake");
 				}
+			}
+			foreach (MonoBehaviour b in Behaviours ().Where (b => !b.started))
+			{
+				b.started = true;
+				b.Call ("Start");
 			}
 		}
 
