@@ -87,6 +87,7 @@ public static class Host
 		menu.otherPanel = Make ("otherPanel", null, false);
 		menu.confirmationPanel = Make ("confirmationPanel", null, false);
 		menu.lowBlanceError = Make ("lowBlanceError", null, false);
+		menu.quitPanel = Make ("quitPanel", null, false);
 		menu.car = Enumerable.Range (1, 3).Select (i => Make ("Car_" + i, null, i == 1)).ToArray ();
 		Array.ForEach (menu.car, car => car.AddComponent<rotate> ());
 		menu.blance = Make ("blance").AddComponent<Text> ();

@@ -134,6 +134,7 @@ public class mainMenu : MonoBehaviour
 			}
 			else
 			{
+				selectButton.SetActive (false);
 				locker.SetActive (true);
 				buyButton.SetActive (true);
 			}
@@ -148,6 +149,7 @@ public class mainMenu : MonoBehaviour
 			}
 			else
 			{
+				selectButton.SetActive (false);
 				locker.SetActive (true);
 				buyButton.SetActive (true);
 			}
@@ -232,9 +234,11 @@ public class mainMenu : MonoBehaviour
 	}
 	public void onQuit()
 	{
+		quitPanel.SetActive (true);
 	}
 	public void onQuitClose()
 	{
+		quitPanel.SetActive (false);
 	}
 	public void QuitGame()
 	{
@@ -454,6 +458,7 @@ public class mainMenu : MonoBehaviour
 	public GameObject otherPanel;
 	public GameObject confirmationPanel;
 	public GameObject lowBlanceError;
+	public GameObject quitPanel;
 	public GameObject[]car;
 	public GameObject button,steering,tilt;
 	public Slider musicVolume,soundVolume;

@@ -233,9 +233,9 @@ public class playUI : MonoBehaviour
 	}
 	void Start () 
 	{
-		// Gameplay volume uses the saved sound level, which defaults to 0 when it has never been
-		// saved.
-		AudioListener.volume = PlayerPrefs.GetFloat ("soundControll");
+		// Gameplay volume uses the saved sound level, which defaults to 1, as the menu's slider shows,
+		// when it has never been saved.
+		AudioListener.volume = PlayerPrefs.GetFloat ("soundControll", 1);
 	}
 	
 	void Update () 
@@ -279,7 +279,7 @@ public class playUI : MonoBehaviour
 	{
 		levelPausePannel.SetActive (false);
 		transform.FindChild ("Controll").gameObject.SetActive (true);
-		AudioListener.volume = PlayerPrefs.GetFloat ("soundControll");
+		AudioListener.volume = PlayerPrefs.GetFloat ("soundControll", 1);
 		Time.timeScale = 1;
 	}
 	public void onRestartClick()
@@ -287,13 +287,13 @@ public class playUI : MonoBehaviour
 		// Time is restored before reloading, since the paused or failed state leaves timeScale at
 		// 0.001.
 		Time.timeScale = 1;
-		AudioListener.volume = PlayerPrefs.GetFloat ("soundControll");
+		AudioListener.volume = PlayerPrefs.GetFloat ("soundControll", 1);
 		SceneManager.LoadScene ("GamePlay");
 	}
 	public void onExit()
 	{
 		// The menu plays at the saved music level, unlike gameplay, which uses the sound level.
-		AudioListener.volume = PlayerPrefs.GetFloat ("musicControll");
+		AudioListener.volume = PlayerPrefs.GetFloat ("musicControll", 1);
 		Time.timeScale = 1;
 		SceneManager.LoadScene ("LoadingScene");
 		IsSplashShow = true;
@@ -303,7 +303,7 @@ public class playUI : MonoBehaviour
 		Time.timeScale = 1;
 		// Tells the menu to open car selection when it loads.
 		mainMenu.isNext = true;
-		AudioListener.volume = PlayerPrefs.GetFloat ("musicControll");
+		AudioListener.volume = PlayerPrefs.GetFloat ("musicControll", 1);
 		SceneManager.LoadScene ("mainMenu");
 	}
 

@@ -106,9 +106,10 @@ public class JobTests
 		mainMenu menu = Menu ();
 		Do ("onPlayClick", "selectCarNext");
 		Assert.Equal (("Car_2", 1, 5000, "$ 5000"), (ShownCar (), PlayerPrefs.GetInt ("carID"), PlayerPrefs.GetInt ("price_2"), menu.carPrice.text));
-		Assert.True (Shown ("locker") && Shown ("buyButton") && Shown ("pricePanel"));
+		Assert.True (Shown ("locker") && Shown ("buyButton") && Shown ("pricePanel") && !Shown ("selectButton"));
 		Do ("selectCarNext");
 		Assert.Equal (("Car_3", 2, 7500, "$ 7500"), (ShownCar (), PlayerPrefs.GetInt ("carID"), PlayerPrefs.GetInt ("price_3"), menu.carPrice.text));
+		Assert.True (Shown ("locker") && Shown ("buyButton") && !Shown ("selectButton"));
 		Do ("selectCarNext");
 		Assert.Equal (("Car_1", 0), (ShownCar (), PlayerPrefs.GetInt ("carID")));
 		Assert.True (Shown ("selectButton") && !Shown ("locker") && !Shown ("buyButton") && !Shown ("pricePanel"));
@@ -199,6 +200,18 @@ public class JobTests
 	}
 
 	[Fact]
+	public void QuitDialogOpensClosesAndQuits ()
+	{
+		Menu ();
+		Do ("onQuit");
+		Assert.True (Shown ("quitPanel"));
+		Do ("onQuitClose");
+		Assert.False (Shown ("quitPanel"));
+		Do ("onQuit", "QuitGame");
+		Assert.True (Loop.quit);
+	}
+
+	[Fact]
 	public void MoreGamesOpensTheStorePage ()
 	{
 		Menu ();
@@ -229,6 +242,9 @@ public class JobTests
 	[Fact]
 	public void LevelSetupPlacesTheChosenCarAndStartsTheLevelsTimer ()
 	{
+		AudioListener.volume = 0;
+		Load ("GamePlay");
+		Assert.Equal ((100, 1f), (playUI.time, AudioListener.volume));
 		PlayerPrefs.SetInt ("level", 11);
 		PlayerPrefs.SetInt ("carID", 2);
 		PlayerPrefs.SetInt ("controll", 2);
@@ -240,9 +256,6 @@ public class JobTests
 		Assert.Equal ((start.position, start.rotation.eulerAngles), (car.position, car.rotation.eulerAngles));
 		Assert.True (Shown ("Car_3") && Shown ("level_11") && !Shown ("Car_1") && !Shown ("level_0"));
 		Assert.Equal ((150, 0.4f), (playUI.time, AudioListener.volume));
-		PlayerPrefs.SetInt ("level", 10);
-		Load ("GamePlay");
-		Assert.Equal (100, playUI.time);
 	}
 
 	[Fact]
