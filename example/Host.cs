@@ -104,8 +104,9 @@ public static class Host
 	/// </summary>
 	static void GamePlay ()
 	{
-		Make ("camera").tag = "camera";
-		GameObject.FindWithTag ("camera").AddComponent<RCC_Camera> ();
+		GameObject camera = Make ("camera");
+		camera.tag = "camera";
+		camera.AddComponent<RCC_Camera> ();
 		GameObject ui = Make ("UI");
 		playUI play = ui.AddComponent<playUI> ();
 		play.Car = Enumerable.Range (1, 3).Select (i => Make ("Car_" + i, null, false)).ToArray ();
