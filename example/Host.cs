@@ -37,7 +37,7 @@ public static class Host
 			Loop.Run (float.Parse (words [1], CultureInfo.InvariantCulture));
 			return;
 		}
-		foreach (MonoBehaviour script in Loop.objects.Where (g => g.activeInHierarchy).Select (g => g.GetComponent<MonoBehaviour> ()).ToList ())
+		foreach (MonoBehaviour script in Loop.Active ().Select (g => g.GetComponent<MonoBehaviour> ()))
 		{
 			MethodInfo handler = script?.GetType ().GetMethod (words [0], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
 			if (handler != null)
@@ -53,7 +53,7 @@ public static class Host
 	static void Show ()
 	{
 		Console.WriteLine (Loop.scene + ": volume " + AudioListener.volume + ", timeScale " + Time.timeScale);
-		Console.WriteLine ("  " + string.Join (", ", Loop.objects.Where (g => g.activeInHierarchy).Select (Describe)));
+		Console.WriteLine ("  " + string.Join (", ", Loop.Active ().Select (Describe)));
 	}
 
 	static string Describe (GameObject g)

@@ -385,7 +385,10 @@ namespace UnityEngine
 			g.transform.children.ForEach (c => Remove (c.gameObject));
 		}
 
-		internal static IEnumerable<GameObject> Active ()
+		/// <summary>
+		/// The loaded scene's objects that are active in hierarchy.
+		/// </summary>
+		public static IEnumerable<GameObject> Active ()
 		{
 			return objects.ToList ().Where (g => g.activeInHierarchy);
 		}

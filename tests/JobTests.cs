@@ -152,14 +152,9 @@ public class JobTests
 	{
 		Menu ();
 		Do ("onPlayClick", "OnsettingClick");
-		foreach ((string mode, int saved) in new[] { ("button", 1), ("steering", 2), ("tilt", 0) })
+		foreach ((string click, string mode, int saved) in new[] { ("OnControllSelectnext", "button", 1), ("OnControllSelectnext", "steering", 2), ("OnControllSelectnext", "tilt", 0), ("OnControllSelectnextback", "steering", 2), ("OnControllSelectnextback", "button", 1), ("OnControllSelectnextback", "tilt", 0) })
 		{
-			Do ("OnControllSelectnext");
-			Assert.Equal ((mode, saved), (new[] { "tilt", "button", "steering" }.Single (m => GameObject.Find (m)), PlayerPrefs.GetInt ("controll")));
-		}
-		foreach ((string mode, int saved) in new[] { ("steering", 2), ("button", 1), ("tilt", 0) })
-		{
-			Do ("OnControllSelectnextback");
+			Do (click);
 			Assert.Equal ((mode, saved), (new[] { "tilt", "button", "steering" }.Single (m => GameObject.Find (m)), PlayerPrefs.GetInt ("controll")));
 		}
 	}
