@@ -18,19 +18,19 @@ public class mainMenu : MonoBehaviour
 		soundVolume.value = PlayerPrefs.GetFloat ("soundControll", 1);
 		// Coins default to 500 when no "Score" key has been saved yet.
 		blance.text = PlayerPrefs.GetInt ("Score",500).ToString ();
-		loadingPannel ();
+		openStartPanel ();
 		controll ();
 		// Restores normal time, since leaving gameplay from the pause or fail screen can leave
 		// timeScale near zero.
 		Time.timeScale = 1;
 		// "levelNum" counts the levels unlocked. With 3 saved, locks 0, 1 and 2 are hidden and the
 		// rest stay shown.
-		temp = PlayerPrefs.GetInt ("levelNum", 1);
-		for (int i = 0; i <= temp; i++) 
+		unlockedLevels = PlayerPrefs.GetInt ("levelNum", 1);
+		for (int i = 0; i <= unlockedLevels; i++) 
 		{
-			// Only indices below temp are touched, so the last pass of the loop (i == temp) never
-			// reads locks[temp].
-			if (temp > i) 
+			// Only indices below unlockedLevels are touched, so the last pass of the loop
+			// (i == unlockedLevels) never reads locks[unlockedLevels].
+			if (unlockedLevels > i) 
 			{
 				locks [i].SetActive (false);
 			}
@@ -47,7 +47,7 @@ public class mainMenu : MonoBehaviour
 	/// </summary>
 	public void selectLevel(int id)
 	{
-		if (id < temp) 
+		if (id < unlockedLevels) 
 		{
 			PlayerPrefs.SetInt ("level", id);
 			StartCoroutine ("loadLevel");
@@ -163,7 +163,7 @@ public class mainMenu : MonoBehaviour
 	/// isNext is set by playUI.onNextLevel, so returning from a finished level opens car selection
 	/// instead of the main panel. It is cleared so the next load shows the main menu.
 	/// </summary>
-	void loadingPannel()
+	void openStartPanel()
 	{
 		if(isNext == true)
 		{
@@ -354,7 +354,7 @@ public class mainMenu : MonoBehaviour
 			locker.SetActive (false);
 			checkCarActive ();
 		} 
-		else if ((GameObject.Find ("Car_3"))) 
+		else if (GameObject.Find ("Car_3")) 
 		{
 			car [2].SetActive (false);
 			car [1].SetActive (true);
@@ -468,5 +468,5 @@ public class mainMenu : MonoBehaviour
 	public GameObject locker;
 	public GameObject pricePanel;
 	public GameObject  selectButton,buyButton;
-	int temp;
+	int unlockedLevels;
 }
