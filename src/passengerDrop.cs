@@ -13,7 +13,7 @@ public class passengerDrop : MonoBehaviour
 	/// </summary>
 	void Update()
 	{
-		if (!ReachAtShip) 
+		if (!destinationReach) 
 		{
 			if (CurWaypoint < WayPoints.Length) 
 			{
@@ -32,12 +32,12 @@ public class passengerDrop : MonoBehaviour
 			else 
 			{
 				Velocity = new Vector3 (0, 0, 0);
-				ReachAtShip = true;
+				destinationReach = true;
 			}
 			GetComponent<Rigidbody> ().velocity = Velocity;
 			transform.LookAt (Target);
-			// ReachAtShip stops any further Update work, so levelComplete runs only once.
-			if (ReachAtShip) 
+			// destinationReach stops any further Update work, so levelComplete runs only once.
+			if (destinationReach) 
 			{
 				Sit ();				
 			}
@@ -49,7 +49,7 @@ public class passengerDrop : MonoBehaviour
 		gamePlay g = (gamePlay)FindObjectOfType (typeof(gamePlay));
 		g.levelComplete ();
 	}
-	bool ReachAtShip;
+	bool destinationReach;
 	public Transform[] WayPoints;
 	public float Speed;
 	public int CurWaypoint = 0;
