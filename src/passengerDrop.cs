@@ -31,7 +31,7 @@ public class passengerDrop : MonoBehaviour
 			} 
 			else 
 			{
-				Velocity = new Vector3 (0, 0, 0);
+				Velocity = Vector3.zero;
 				destinationReach = true;
 			}
 			GetComponent<Rigidbody> ().velocity = Velocity;

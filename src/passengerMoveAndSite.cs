@@ -35,7 +35,7 @@ public class passengerMoveAndSite : MonoBehaviour
 			} 
 			else 
 			{
-				Velocity = new Vector3 (0, 0, 0);
+				Velocity = Vector3.zero;
 				carReach = true;
 			}
 			GetComponent<Rigidbody> ().velocity = Velocity;

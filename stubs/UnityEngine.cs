@@ -150,6 +150,7 @@ namespace UnityEngine
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator * (Vector3 a, float d) { return new Vector3 (a.x * d, a.y * d, a.z * d); }
 
+		public static Vector3 zero { get { return new Vector3 (0, 0, 0); } }
 		public static Vector3 up { get { return new Vector3 (0, 1, 0); } }
 		public float magnitude { get { return MathF.Sqrt (x * x + y * y + z * z); } }
 		public Vector3 normalized { get { return magnitude > 0 ? this * (1 / magnitude) : this; } }
