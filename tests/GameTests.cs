@@ -1,5 +1,5 @@
-// One test a job of shared/JOBS.md, through the scenes the host example builds and the real scripts,
-// driven as the example drives them; then the rules the jobs rest on, beside their job.
+// One test for each thing the game offers, through the scenes the host example builds and the real
+// scripts, driven as the example drives them; then the rules they rest on, beside their test.
 using System;
 using System.IO;
 using System.Linq;
@@ -10,11 +10,11 @@ using Xunit;
 // Engine state is static (prefs, time scale, the loaded scene), so tests run one at a time.
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-public class JobTests
+public class GameTests
 {
 	readonly StringWriter output = new StringWriter ();
 
-	public JobTests ()
+	public GameTests ()
 	{
 		PlayerPrefs.Load (Path.Combine (Path.GetTempPath (), Guid.NewGuid () + ".prefs"));
 		Console.SetOut (output);
